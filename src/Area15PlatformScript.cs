@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Area15PlatformScript : MonoBehaviour {	
+} 
+
+// End of script

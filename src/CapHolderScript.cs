@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CapHolderScript : MonoBehaviour {
+} 
+
+// End of script

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LoopholeScript : MonoBehaviour {
+
+	public GameObject otherExit;
+	/* END ATTRIBUTES DEFINITION */
+}
