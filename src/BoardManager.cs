@@ -300,6 +300,7 @@ public class BoardManager : MonoBehaviour {
 			area.name = prefabPrefix + "Area " + i0;
 			
 			graphicAreas[i0] = area;
+			GetAreaScript(area).areaId = i0;
 			area.SetActive(active);
 			
 			graphemeAreasCreation.Add(active);
@@ -359,6 +360,9 @@ public class BoardManager : MonoBehaviour {
 				// translating the area afterwards carries them along.
 				newRoom.transform.Translate(tmp);
 				newRoom.transform.parent = area.transform;
+				GetAreaScript(area).graphicRooms[j0] = newRoom;
+				GetRoomScript(newRoom).roomId = j0;
+				GetRoomScript(newRoom).areaId = i0;
 				
 				j0++;
 				
