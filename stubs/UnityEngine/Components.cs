@@ -35,7 +35,8 @@ namespace UnityEngine {
 		}
 
 		public override string ToString() {
-			return name + " {" + string.Join(", ", properties.OrderBy(p => p.Key).Select(p => p.Key + "=" + (p.Value is float ? ((float)p.Value).ToString(CultureInfo.InvariantCulture) : p.Value))) + "}";
+			string offset = mainTextureOffset.x != 0f || mainTextureOffset.y != 0f ? " offset " + mainTextureOffset : "";
+			return name + offset + " {" + string.Join(", ", properties.OrderBy(p => p.Key).Select(p => p.Key + "=" + (p.Value is float ? ((float)p.Value).ToString(CultureInfo.InvariantCulture) : p.Value))) + "}";
 		}
 	}
 

@@ -84,8 +84,9 @@ namespace UnityEngine {
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, new Vector3(0, 0, 1));
 		}
 
-		// Forward is +z and up is +y, as in Unity.
+		// Forward is +z and up is +y, as in Unity; a zero forward gives no rotation.
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
+			if (forward.N.LengthSquared() < 1e-12f) return identity;
 			Num.Vector3 f = Num.Vector3.Normalize(forward.N);
 			Num.Vector3 r = Num.Vector3.Cross(upwards.N, f);
 			if (r.LengthSquared() < 1e-12f) r = Num.Vector3.Cross(Num.Vector3.UnitY, f);
