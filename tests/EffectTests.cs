@@ -13,11 +13,11 @@ public class EffectTests {
 			"add Drifter SpaceDriftingObjectScript speed=100", "add Mover SelfMovingObjectScript", "call Mover SelfMovingObjectScript MoveTo 1,2,3",
 			"add Gear GearScript");
 		float highest = 0, lowest = 0, gear = 0;
-		for (int i = 0; i < 20; i++) {
-			Host.Run("wait 0.5");
+		for (int frame = 0; frame < 300; frame++) {
+			Host.Run("");
 			highest = Mathf.Max(highest, T("Floater").position.y);
 			lowest = Mathf.Min(lowest, T("Floater").position.y);
-			if (i == 9) gear = T("Gear").localEulerAngles.z;
+			if (frame == 150) gear = T("Gear").localEulerAngles.z;
 		}
 
 		Assert.True(highest > 0.05f && lowest < -0.05f && highest < 0.5f && lowest > -0.5f);
