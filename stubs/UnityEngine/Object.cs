@@ -166,7 +166,7 @@ namespace UnityEngine {
 			go.active = false;
 			go.tag = src.tag;
 			foreach (Component c in src.components) {
-				Component n = c is Transform ? (c.GetType() == typeof(Transform) ? go.transform : go.AddComponent(c.GetType())) : go.AddComponent(c.GetType());
+				Component n = c.GetType() == typeof(Transform) ? go.transform : go.AddComponent(c.GetType());
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 					object value = f.GetValue(c);
 					if (value is Array) value = ((Array)value).Clone();
