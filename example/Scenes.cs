@@ -152,8 +152,10 @@ public static class Scenes {
 		platform.purple = Group(platformObject, "Purple");
 		platform.blue = Group(platformObject, "Blue");
 		platform.teleport = Group(platformObject, "Teleport");
-		Child(root, "UFHOCamera").AddComponent<Camera>();
 		Child(root, "NormalCamera").AddComponent<Camera>();
+		// Only the normal camera is on until a UFHO is shown.
+		platform.ufhoCamera = Group(root, "UFHOCamera");
+		platform.ufhoCamera.AddComponent<Camera>();
 		root.SetActive(true);
 	}
 

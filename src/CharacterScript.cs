@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 public class CharacterScript : MonoBehaviour {
 	protected bool isMovingInSpace;
@@ -102,6 +103,7 @@ public class CharacterScript : MonoBehaviour {
 
 	public void GenerateJellyDrops(bool endless = false) {
 		GameObject drops = null;
+		List<GameObject> allDrops = new List<GameObject>();
 
 		if (race != "Commander" || (race == "Commander" && variation != 0)) {
 			drops = Instantiate(dropsLessPrefab, transform.position + new Vector3(0.0f, 0.1f), Quaternion.identity) as GameObject;
@@ -109,6 +111,7 @@ public class CharacterScript : MonoBehaviour {
 			drops.transform.Rotate(Vector3.right, -90, Space.Self);
 			drops.transform.Rotate(Vector3.up, UnityEngine.Random.Range(0, 360), Space.World);
 			drops.transform.parent = transform.parent;
+			allDrops.Add(drops);
 		} else {
 			Color[] cColor = {
 				new Color(246 / 255f, 215 / 255f, 0 / 255f),
@@ -122,13 +125,16 @@ public class CharacterScript : MonoBehaviour {
 				drops.GetComponent<ParticleSystem>().startColor = cColor[i];
 				drops.transform.Rotate(Vector3.up, UnityEngine.Random.Range(0, 360), Space.World);
 				drops.transform.parent = transform.parent;
+				allDrops.Add(drops);
 			}
 		}
 
 		if (endless) {
-			drops.GetComponent<ParticleSystem>().loop = true;
-			drops.GetComponent<ParticleSystem>().emissionRate = 0.1f;
-			Destroy(drops.GetComponent<JellyDropsScript>());
+			foreach (GameObject endlessDrops in allDrops) {
+				endlessDrops.GetComponent<ParticleSystem>().loop = true;
+				endlessDrops.GetComponent<ParticleSystem>().emissionRate = 0.1f;
+				Destroy(endlessDrops.GetComponent<JellyDropsScript>());
+			}
 		}
 	}
 

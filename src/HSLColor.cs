@@ -27,7 +27,7 @@ public struct HSLColor {
 		this.h = h/255f;
 		this.s = s/255f;
 		this.l = l/255f;
-		this.a = a;
+		this.a = a/255f;
 	}
 
 	public HSLColor(int h, int s, int l) {

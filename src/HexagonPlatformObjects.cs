@@ -13,6 +13,7 @@ public class HexagonPlatformObjects : MonoBehaviour {
 	public GameObject purple;
 	public GameObject blue;
 	public GameObject teleport;
+	public GameObject ufhoCamera;
 
 	private Dictionary<string, GameObject> objectGroups;
 	/* END ATTRIBUTES DEFINITION */
@@ -43,7 +44,7 @@ public class HexagonPlatformObjects : MonoBehaviour {
 		case "UFHOJeevil":
 		case "UFHOHexabot":
 		case "UFHOCommander":
-			GameObject.Find("UFHOCamera").SetActive(true);
+			ufhoCamera.SetActive(true);
 			GameObject.Find("NormalCamera").SetActive(false);
 			break;
 		}

@@ -86,11 +86,10 @@ public class CharacterTests {
 		ActorCharacterScript commander = OpenCharacter(9)[0];
 		Transform group = commander.transform.parent;
 		Assert.Equal(9, group.GetComponentsInChildren<ParticleSystem>().Length);
-		Assert.Equal(4, group.GetComponentsInChildren<JellyDropsScript>().Length);
 
 		Host.Run("wait 5");
 
-		Assert.Equal(5, group.GetComponentsInChildren<ParticleSystem>().Length);
+		Assert.Equal(9, group.GetComponentsInChildren<ParticleSystem>().Length);
 		Assert.Empty(group.GetComponentsInChildren<JellyDropsScript>());
 	}
 
