@@ -192,7 +192,7 @@ public static class Program {
 
 	static string Format (object value) {
 		if (value is UnityEngine.Object)
-			return (UnityEngine.Object)value ? (value is Material ? value.ToString() : ((UnityEngine.Object)value).name) : "null";
+			return (UnityEngine.Object)value ? value.ToString() : "null";
 		if (value == null) return "null";
 		if (value is string) return "\"" + value + "\"";
 		if (value is bool) return (bool)value ? "true" : "false";
