@@ -254,7 +254,7 @@ public class BoardManager : MonoBehaviour {
 		float earthRadius = 8.72f;
 		float moonRadius = 2.61f;
 		
-		List<bool> graphemeAreasCreation = new List<bool>();
+		List<bool> areasActive = new List<bool>();
 		
 		TextAsset asset = (TextAsset)Resources.Load("Layouts/" + boardLayout);
 		 
@@ -264,9 +264,9 @@ public class BoardManager : MonoBehaviour {
 		XmlNode docRoot = doc.DocumentElement;
 		XmlNodeList areaNodes = docRoot.SelectNodes("area");
 		
-		int i0 = 0;
-		int j0 = 0;
-		int bigDoorCount = 0;
+		int areaId = 0;
+		int roomId = 0;
+		int doorCount = 0;
 		
 		AreaStructure[] areas = new AreaStructure[7];
 		
@@ -275,7 +275,7 @@ public class BoardManager : MonoBehaviour {
 		// return null, and the read throws.
 		foreach (XmlNode areaNode in areaNodes) {
 			
-			bigDoorCount = 0;
+			doorCount = 0;
 			
 			bool[] doors = new bool[6];
 			string doorString = string.Empty;
@@ -284,53 +284,53 @@ public class BoardManager : MonoBehaviour {
 				// name, for example "ClassicArea110100".
 				if (bigDoor.Attributes.GetNamedItem("open").InnerText == "true") {
 					doorString += "1";
-					doors[bigDoorCount] = true;
+					doors[doorCount] = true;
 				}
 				else {
 					doorString += "0";
-					doors[bigDoorCount] = false;
+					doors[doorCount] = false;
 				}
-				bigDoorCount++;
+				doorCount++;
 			}
 			
 			bool active = (areaNode.Attributes.GetNamedItem("active").InnerText == "true");
 
 			
 			GameObject area = Instantiate(Resources.Load("Prefabs/UFHO/" + prefabPrefix + "Area" + doorString), new Vector3(0,0), Quaternion.identity) as GameObject;
-			area.name = prefabPrefix + "Area " + i0;
+			area.name = prefabPrefix + "Area " + areaId;
 			
-			graphicAreas[i0] = area;
-			GetAreaScript(area).areaId = i0;
+			graphicAreas[areaId] = area;
+			GetAreaScript(area).areaId = areaId;
 			area.SetActive(active);
 			
-			graphemeAreasCreation.Add(active);
+			areasActive.Add(active);
 			
-			j0 = 0;
+			roomId = 0;
 			RoomStructure[] rooms = new RoomStructure[7];
 			
 			foreach(XmlNode roomNode in areaNode.SelectNodes("room")) {			
 				
-				bigDoorCount = 0;
+				doorCount = 0;
 				
-				bool[] doors2 = new bool[6];
-				string doorString2 = string.Empty;
-				foreach(XmlNode bigDoor in roomNode.SelectNodes("door")) {
-					if (bigDoor.Attributes.GetNamedItem("open").InnerText == "true") {
-						doorString2 += "1";
-						doors2[bigDoorCount] = true;
+				bool[] roomDoors = new bool[6];
+				string roomDoorString = string.Empty;
+				foreach(XmlNode door in roomNode.SelectNodes("door")) {
+					if (door.Attributes.GetNamedItem("open").InnerText == "true") {
+						roomDoorString += "1";
+						roomDoors[doorCount] = true;
 					}
 					else {
-						doorString2 += "0";
-						doors2[bigDoorCount] = false;
+						roomDoorString += "0";
+						roomDoors[doorCount] = false;
 					}
-					bigDoorCount++;
+					doorCount++;
 				}
 								
-				bool active2 = (roomNode.Attributes.GetNamedItem("active").InnerText == "true");
+				bool roomActive = (roomNode.Attributes.GetNamedItem("active").InnerText == "true");
 				
 				
-				GameObject newRoom = Instantiate(Resources.Load("Prefabs/UFHO/" + prefabPrefix + "Room" + doorString2), new Vector3(0,0), Quaternion.identity) as GameObject;
-				newRoom.name = prefabPrefix + "Room " + i0 + "_" + j0;
+				GameObject newRoom = Instantiate(Resources.Load("Prefabs/UFHO/" + prefabPrefix + "Room" + roomDoorString), new Vector3(0,0), Quaternion.identity) as GameObject;
+				newRoom.name = prefabPrefix + "Room " + areaId + "_" + roomId;
 				
 				// With ints, Random.Range excludes its upper bound, so textures 0 to 5 must exist
 				// for each non-Laser prefix. Each room prefab also needs a "Walls" child.
@@ -342,46 +342,46 @@ public class BoardManager : MonoBehaviour {
 					newRoom.transform.FindChild("Walls").renderer.material.SetTexture("_MainTex", texture);
 				}
 				
-				newRoom.SetActive(active2);
+				newRoom.SetActive(roomActive);
 				   
-				Vector3 tmp = new Vector3();
+				Vector3 roomPosition = new Vector3();
 				// Ring room j sits at 90 - 60j degrees. Example: room 0 at about (0, 0.05, 2.61)
 				// and room 1 at 30 degrees.
-				SphericalToCartesian(moonRadius, Mathf.Deg2Rad*(((-j0*60) + 90)), 0, out tmp);
-				tmp[1] = 0.05f;
+				SphericalToCartesian(moonRadius, Mathf.Deg2Rad*(((-roomId*60) + 90)), 0, out roomPosition);
+				roomPosition[1] = 0.05f;
 				
 				// Index 6 would come out at -270 degrees, which is room 0's spot, so the centre
 				// room is pinned to the area origin.
-				if (j0 == 6) {
-					tmp[0] = tmp[2] = 0f;
+				if (roomId == 6) {
+					roomPosition[0] = roomPosition[2] = 0f;
 				}
 				
 				// Rooms are placed while the area is still at the origin and then parented, so
 				// translating the area afterwards carries them along.
-				newRoom.transform.Translate(tmp);
+				newRoom.transform.Translate(roomPosition);
 				newRoom.transform.parent = area.transform;
-				GetAreaScript(area).graphicRooms[j0] = newRoom;
-				GetRoomScript(newRoom).roomId = j0;
-				GetRoomScript(newRoom).areaId = i0;
+				GetAreaScript(area).graphicRooms[roomId] = newRoom;
+				GetRoomScript(newRoom).roomId = roomId;
+				GetRoomScript(newRoom).areaId = areaId;
 				
-				j0++;
+				roomId++;
 				
 			}
 			
-			Vector3 area_tmp = new Vector3();
-			SphericalToCartesian(earthRadius, Mathf.Deg2Rad*(((-i0*60) + 90)), 0, out area_tmp);
-			area_tmp[1] = 0.1f;
+			Vector3 areaPosition = new Vector3();
+			SphericalToCartesian(earthRadius, Mathf.Deg2Rad*(((-areaId*60) + 90)), 0, out areaPosition);
+			areaPosition[1] = 0.1f;
 			
-			if (i0 == 6) {
-				area_tmp[0] = area_tmp[2] = 0f;
+			if (areaId == 6) {
+				areaPosition[0] = areaPosition[2] = 0f;
 			}
 
-			area.transform.Translate(area_tmp);
+			area.transform.Translate(areaPosition);
 			
 			// Setting the parent keeps the world position, so the board stays centred on the world
 			// origin wherever UFHO sits.
 			area.transform.parent = UFHO.transform;
-			i0++;
+			areaId++;
 		}
 	}
 	
