@@ -21,7 +21,7 @@ public class LightningScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Calculate which texture to use
-		frameToLoad = Mathf.FloorToInt(Time.frameCount % 2);
+		frameToLoad = Time.frameCount % framesNumber;
 		// Set the indicated texture
 		renderer.material.mainTexture = frames[frameToLoad];
 	}
