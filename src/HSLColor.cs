@@ -46,22 +46,22 @@ public struct HSLColor {
 	}
 
 	public static HSLColor FromRGBA(Color c) {
-		float h,s,v;
+		float h,s,l;
 		float a = c.a;
 
 		float min = Mathf.Min(Mathf.Min(c.r, c.g), c.b);
 		float max = Mathf.Max(Mathf.Max(c.r, c.g), c.b);
 
 		// Lightness is the midpoint of the largest and smallest channel.
-		v = (min + max) / 2;
+		l = (min + max) / 2;
 
 		if (min == max) {                               //if there is no difference between the color components
 			s = 0;
 			h = 0;
 		} else {
 			float diff = max - min;
-			// Pure red (1, 0, 0) gives v 0.5, diff 1, so s = 1 / 1 = 1.
-			s = v <= 0.5f ? diff / (max + min) : diff / (2f - (max + min));
+			// Pure red (1, 0, 0) gives l 0.5, diff 1, so s = 1 / 1 = 1.
+			s = l <= 0.5f ? diff / (max + min) : diff / (2f - (max + min));
 			h = 0;
 			if (c.r == max) {
 				h = (c.g - c.b) / diff;
@@ -74,7 +74,7 @@ public struct HSLColor {
 			// 300.
 			h = Mathf.Repeat(h * 60, 360);
 		}
-		return new HSLColor(h, s, v, a);
+		return new HSLColor(h, s, l, a);
 	}
 
 	public Color ToRGBA() {
@@ -93,11 +93,9 @@ public struct HSLColor {
 
 		// With no saturation every channel equals lightness, so hue is ignored.
 		if (this.s == 0) {
-			float temp3 = this.l;
-
-			bComponent = temp3;
-			gComponent = temp3;
-			rComponent = temp3;
+			bComponent = this.l;
+			gComponent = this.l;
+			rComponent = this.l;
 
 		} else {
 
@@ -118,13 +116,13 @@ public struct HSLColor {
 	private static float Value(float n1,float n2, float hue) {
 		hue = Mathf.Repeat(hue, 360);
 		if (hue < 60) {
-			return n1 + ((n2-n1) * (hue/(float)60));
+			return n1 + ((n2-n1) * (hue/60f));
 		}
 		if (hue < 180) {
 			return n2;
 		}
 		if (hue < 240) {
-			return n1 + ((n2 - n1) * ((240-hue) / (float)60));
+			return n1 + ((n2 - n1) * ((240-hue) / 60f));
 		}
 		return n1;
 	}
