@@ -91,12 +91,12 @@ public class CharacterScript : MonoBehaviour {
 		angry = initAngry;
 
 		if (angry) {
-			Texture2D anotherTexture = Resources.Load("Textures/Characters/CritterAngry" + variation, typeof(Texture2D)) as Texture2D;
-			gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", anotherTexture);
+			Texture2D critterTexture = Resources.Load("Textures/Characters/CritterAngry" + variation, typeof(Texture2D)) as Texture2D;
+			gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", critterTexture);
 			flames.GetComponent<ParticleSystem>().Play();
 		} else {
-			Texture2D anotherTexture = Resources.Load("Textures/Characters/Critter" + variation, typeof(Texture2D)) as Texture2D;
-			gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", anotherTexture);
+			Texture2D critterTexture = Resources.Load("Textures/Characters/Critter" + variation, typeof(Texture2D)) as Texture2D;
+			gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", critterTexture);
 			flames.GetComponent<ParticleSystem>().Stop();
 		}
 	}
@@ -113,7 +113,7 @@ public class CharacterScript : MonoBehaviour {
 			drops.transform.parent = transform.parent;
 			allDrops.Add(drops);
 		} else {
-			Color[] cColor = {
+			Color[] commanderColors = {
 				new Color(246 / 255f, 215 / 255f, 0 / 255f),
 				new Color(252 / 255f, 165 / 255f, 49 / 255f),
 				new Color(58 / 255f, 166 / 255f, 169 / 255f),
@@ -122,7 +122,7 @@ public class CharacterScript : MonoBehaviour {
 			};
 			for(int i=0; i<5; i++) {
 				drops = Instantiate(dropsLessPrefab, transform.position + new Vector3(0.0f, 0.1f), Quaternion.AngleAxis(270, Vector3.right)) as GameObject;
-				drops.GetComponent<ParticleSystem>().startColor = cColor[i];
+				drops.GetComponent<ParticleSystem>().startColor = commanderColors[i];
 				drops.transform.Rotate(Vector3.up, UnityEngine.Random.Range(0, 360), Space.World);
 				drops.transform.parent = transform.parent;
 				allDrops.Add(drops);
@@ -200,8 +200,8 @@ public class CharacterScript : MonoBehaviour {
 				gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", hexabotTexture);
 				break;
 			case "Gooo":
-				Texture2D gooyTexture = Resources.Load("Textures/Characters/Gooo" + variation, typeof(Texture2D)) as Texture2D;
-				gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", gooyTexture);
+				Texture2D goooTexture = Resources.Load("Textures/Characters/Gooo" + variation, typeof(Texture2D)) as Texture2D;
+				gameObject.GetComponentInChildren<SkinnedMeshRenderer>().material.SetTexture("_MainTex", goooTexture);
 
 				Transform bodyTransform =  gameObject.GetComponentInChildren<SkinnedMeshRenderer>().transform.FindChild("Body");
 				bodyTransform.FindChild("Eye_L").FindChild("Eyelash").gameObject.SetActive(false);
