@@ -82,8 +82,7 @@ public class StateManager : Singleton<StateManager> {
         Social.localUser.Authenticate((bool success) => {});
 
         // hide screens
-        Color tempColor = new Color(0, 0, 0, 1);
-        blackScreen.color = tempColor;
+        blackScreen.color = Color.black;
 
         Vector2 tempPosition = sectionUI.GetComponent<RectTransform>().anchoredPosition;
         tempPosition.y = -1776;
@@ -319,8 +318,7 @@ public class StateManager : Singleton<StateManager> {
             Destroy(sceneRoot[currentSceneRoot]);
         }
 
-        Color newColor = new Color(0, 0, 0, 1);
-        blackScreen.GetComponent<Image>().color = newColor;
+        blackScreen.color = Color.black;
 
         switch (levelName) {
             case "CloudCity":
