@@ -25,8 +25,8 @@ public class LightsScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float positive = Mathf.Sin (Time.time);
-		float light = positive * positive;
+		float sine = Mathf.Sin (Time.time);
+		float light = sine * sine;
 		if (light > 0) {
 			for (int i = 0; i < lights.Count; i++) {
 				lights[i].material.color = new Color(light * lightsColor.r, light * lightsColor.g, light * lightsColor.b);
